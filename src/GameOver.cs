@@ -1,0 +1,157 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Results screen. PlayerPrefs "GameOver" chooses the panel: "LevelComplete", "TimeUp" or "Crash".
+/// </summary>
+public class GameOver : MonoBehaviour {
+
+    public GameObject crash;
+    public GameObject timeUp;
+    public GameObject levelComplete;
+    public GameObject loading;
+
+    public GameObject nextButton;
+    public GameObject restartButton;
+
+    public Text totalEarningTxt;
+    public Text timeTxt;
+
+    int totalEarning;
+    int levelpref;
+
+    public AudioSource source;
+    public AudioClip clip;
+
+    private void Awake()
+    {
+        levelpref = PlayerPrefs.GetInt("Level");//for all levels      
+    }
+
+    void Start () {
+
+        Time.timeScale = 1;
+        if ((PlayerPrefs.GetString("GameOver") == "LevelComplete"))
+        {
+            GoogleAnalytics.instance.LogScreen("LevelComplete");
+            // The next level is unlocked only after clearing the highest unlocked level, so
+            // replaying an older level never moves it further.
+            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
+            {
+                PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
+            }
+
+            if (PlayerPrefs.GetInt("Level") < 10)
+            {
+                nextButton.GetComponent<Button>().interactable = true;
+                nextButton.GetComponent<bubbleEffect>().enabled = true;
+                nextButton.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+                levelComplete.SetActive(true);
+            }
+
+            // 10 is the last level, so Next is greyed out and disabled there.
+            if (PlayerPrefs.GetInt("Level") == 10)
+            {
+                    levelComplete.SetActive(true);
+                    nextButton.GetComponent<Button>().interactable = false;
+                    nextButton.GetComponent<Image>().color = new Color(1f, 1f, 1f, .5f);
+                    nextButton.GetComponent<bubbleEffect>().enabled = false;
+            }
+        }
+
+
+        if ((PlayerPrefs.GetString("GameOver") == "TimeUp"))
+        {
+            GoogleAnalytics.instance.LogScreen("Time Up");
+            restartButton.GetComponent<bubbleEffect>().enabled = true;
+            timeUp.SetActive(true);
+        }
+
+
+        if ((PlayerPrefs.GetString("GameOver") == "Crash"))
+        {
+            GoogleAnalytics.instance.LogScreen("Game Failed");
+            restartButton.GetComponent<bubbleEffect>().enabled = true;
+            crash.SetActive(true);
+        }
+        Screen.sleepTimeout = -1;
+
+        // The round's earnings are added once each time this scene starts, so loading the scene
+        // again with the same "Earning" adds them again.
+        totalEarning = PlayerPrefs.GetInt("TotalEarning") + PlayerPrefs.GetInt("Earning");
+
+
+        PlayerPrefs.SetInt("TotalEarning", totalEarning);
+
+
+        timeTxt.text = PlayerPrefs.GetInt("Time") + " Sec";
+        // Shows the earnings from this round only, not the new total.
+        totalEarningTxt.text = "$ " + PlayerPrefs.GetInt("Earning");
+    }
+
+	void Update () {
+        // GetKey is true on every frame the key is held, so the sound and the async load can fire
+        // more than once.
+        if (Input.GetKey(KeyCode.Escape))
+        {
+            source.PlayOneShot(clip, 1f);
+            SceneManager.LoadSceneAsync("Level Selection");
+        }
+    }
+
+    public void NextBtnFun()
+    {
+        source.PlayOneShot(clip, 1f);
+        // On other platforms Next and Restart do nothing. Players with "Purchasing" set to 1 skip
+        // the ads.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            if(PlayerPrefs.GetInt("Purchasing", 0) == 1)
+            {
+                if (PlayerPrefs.GetInt("Level") < 10)
+                {
+                    SceneManager.LoadScene("Level Selection");
+                    PlayerPrefs.SetInt("ShowRateUsPanel", 1);
+                }
+            }
+            else
+            {
+
+                AdmobScript.instance.showInterstitial();
+                if (PlayerPrefs.GetInt("Level") < 10)
+                {
+                    SceneManager.LoadScene("Level Selection");
+                    PlayerPrefs.SetInt("ShowRateUsPanel", 1);
+                }
+
+            }
+        }
+    }
+    public void RestartBtnFun()
+    {
+        source.PlayOneShot(clip, 1f);
+        loading.SetActive(true);
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            if (PlayerPrefs.GetInt("Purchasing", 0) == 1)
+            {
+                SceneManager.LoadScene("GamePlay");
+            }
+            else
+            {
+                UnityAdsHelper.ShowAd();
+                SceneManager.LoadScene("GamePlay");
+            }
+        }
+            
+
+    }
+    public void HomeBtnFun()
+    {
+        source.PlayOneShot(clip, 1f);
+        loading.SetActive(true);
+        SceneManager.LoadScene("Vehicle Selection");
+    }
+}
