@@ -14,7 +14,9 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public float fillAmount = 1;
+        float fill = 1;
+
+        public float fillAmount { get => fill; set => fill = System.Math.Clamp(value, 0, 1); }
     }
 
     public class Button : MonoBehaviour
