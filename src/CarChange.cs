@@ -313,10 +313,10 @@ public class CarChange : MonoBehaviour {
     }
     /// <summary>
     /// 250 is credited as soon as ShowAd is called, whether or not the ad is watched, and only on
-    /// iPhone.
+    /// Android.
     /// </summary>
     public void ShowAds() {
-        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+        if (Application.platform == RuntimePlatform.Android) {
             UnityAdsHelper.ShowAd();
             PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") + 250);
         }

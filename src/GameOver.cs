@@ -37,8 +37,8 @@ public class GameOver : MonoBehaviour {
         {
             GoogleAnalytics.instance.LogScreen("LevelComplete");
             // The next level is unlocked only after clearing the highest unlocked level, so
-            // replaying an older level never moves it further.
-            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
+            // replaying an older level never moves it further; 10 is the last level.
+            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level") && PlayerPrefs.GetInt("Level") < 10)
             {
                 PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
             }
@@ -106,7 +106,7 @@ public class GameOver : MonoBehaviour {
         source.PlayOneShot(clip, 1f);
         // On other platforms Next and Restart do nothing. Players with "Purchasing" set to 1 skip
         // the ads.
-        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             if(PlayerPrefs.GetInt("Purchasing", 0) == 1)
             {
@@ -133,7 +133,7 @@ public class GameOver : MonoBehaviour {
     {
         source.PlayOneShot(clip, 1f);
         loading.SetActive(true);
-        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             if (PlayerPrefs.GetInt("Purchasing", 0) == 1)
             {

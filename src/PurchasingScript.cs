@@ -224,7 +224,7 @@ public class PurchasingScript : MonoBehaviour, IStoreListener
             PlayerPrefs.SetInt("Vehicle3", 1);
             PlayerPrefs.SetInt("Vehicle4", 1);
             PlayerPrefs.SetInt("Vehicle5", 1);
-            PlayerPrefs.SetInt("UnlockedLevels", 20);
+            PlayerPrefs.SetInt("UnlockedLevel", 10);
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         // Or ... a subscription product has been purchased by this user.
