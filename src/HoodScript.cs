@@ -243,9 +243,9 @@ public class HoodScript : MonoBehaviour
 								SceneManager.LoadScene ("Game Over");
 						}
 				}	
-				// Any path that sets gameOver lands here, reports a crash and clears this level's
-				// earnings.
-				if (gameOver) {
+				// Time up keeps its own result; any other path that sets gameOver lands here, reports
+				// a crash and clears this level's earnings.
+				else if (gameOver) {
 						PlayerPrefs.SetInt ("Earning", 0);
 						PlayerPrefs.SetInt ("Time", (int)mytime);
 						PlayerPrefs.SetString ("GameOver", "Crash");

@@ -40,6 +40,7 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             contacts.Clear();
+            nextScene = null;
             Debug.Log("Scene loaded: " + name);
             building = true;
             scenes[name]();
@@ -82,11 +83,7 @@ namespace UnityEngine
                 Destroy(d.obj);
             }
             if (nextScene != null)
-            {
-                var name = nextScene;
-                nextScene = null;
-                LoadScene(name);
-            }
+                LoadScene(nextScene);
         }
 
         public static void Run(float seconds)

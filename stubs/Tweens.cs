@@ -8,7 +8,7 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    linear, pingPong
+    pingPong
 }
 
 public class LTDescr
