@@ -57,15 +57,15 @@ public class CarChange : MonoBehaviour {
 
     private void Update() {
 
-        // The total shown is fixed at 5, whatever the length of carList.
-        velNum.text = (activeObjectIdx + 1).ToString() + "/" + 5.ToString();
+        // The total shown is the length of carList.
+        velNum.text = (activeObjectIdx + 1).ToString() + "/" + carList.Length.ToString();
         totalEarningTxt.text = "" + PlayerPrefs.GetInt("TotalEarning") + " $";
 
         // Buttons are hidden at the ends of carList, so LeftFun and RightFun can only step within
         // 0..carList.Length-1 as long as these buttons are the only callers.
         setLeftRightButtons(activeObjectIdx, 0, (carList.Length - 1));
        
-        // setLocks runs before LocksFree and each resets isLocked first, so for indices 0..4 the
+        // setLocks runs before LocksFree and each resets isLocked first, so for indices 0..5 the
         // lock state and button visibility follow the saved ownership flag of the current vehicle
         // on every frame.
         setLocks();
@@ -187,7 +187,7 @@ public class CarChange : MonoBehaviour {
   
 
     /// <summary>
-    /// Only indices 0..4 are checked here, so any later index keeps isLocked false from the reset
+    /// Only indices 0..5 are checked here, so any later index keeps isLocked false from the reset
     /// above.
     /// </summary>
     void setLocks() {
@@ -222,6 +222,13 @@ public class CarChange : MonoBehaviour {
         }
 
         if (activeObjectIdx == 4 && PlayerPrefs.GetInt("Vehicle5") == 0) {
+            isLocked = true;
+            buybtn.SetActive(true);
+            playBtn.SetActive(false);
+            locksprite.SetActive(true);
+        }
+
+        if (activeObjectIdx == 5 && PlayerPrefs.GetInt("Vehicle6") == 0) {
             isLocked = true;
             buybtn.SetActive(true);
             playBtn.SetActive(false);
@@ -265,6 +272,13 @@ public class CarChange : MonoBehaviour {
         }
 
         if (activeObjectIdx == 4 && PlayerPrefs.GetInt("Vehicle5") == 1) {
+            isLocked = false;
+            buybtn.SetActive(false);
+            playBtn.SetActive(true);
+            locksprite.SetActive(false);
+        }
+
+        if (activeObjectIdx == 5 && PlayerPrefs.GetInt("Vehicle6") == 1) {
             isLocked = false;
             buybtn.SetActive(false);
             playBtn.SetActive(true);

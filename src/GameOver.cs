@@ -92,9 +92,7 @@ public class GameOver : MonoBehaviour {
     }
 
 	void Update () {
-        // GetKey is true on every frame the key is held, so the sound and the async load can fire
-        // more than once.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             source.PlayOneShot(clip, 1f);
             SceneManager.LoadSceneAsync("Level Selection");
@@ -104,8 +102,7 @@ public class GameOver : MonoBehaviour {
     public void NextBtnFun()
     {
         source.PlayOneShot(clip, 1f);
-        // On other platforms Next and Restart do nothing. Players with "Purchasing" set to 1 skip
-        // the ads.
+        // Other platforms show no ads. Players with "Purchasing" set to 1 skip the ads.
         if (Application.platform == RuntimePlatform.Android)
         {
             if(PlayerPrefs.GetInt("Purchasing", 0) == 1)
@@ -128,6 +125,11 @@ public class GameOver : MonoBehaviour {
 
             }
         }
+        else if (PlayerPrefs.GetInt("Level") < 10)
+        {
+            SceneManager.LoadScene("Level Selection");
+            PlayerPrefs.SetInt("ShowRateUsPanel", 1);
+        }
     }
     public void RestartBtnFun()
     {
@@ -144,6 +146,10 @@ public class GameOver : MonoBehaviour {
                 UnityAdsHelper.ShowAd();
                 SceneManager.LoadScene("GamePlay");
             }
+        }
+        else
+        {
+            SceneManager.LoadScene("GamePlay");
         }
             
 

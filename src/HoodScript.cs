@@ -100,10 +100,9 @@ public class HoodScript : MonoBehaviour
 				remainTime = System.TimeSpan.FromSeconds (mytime);
 				gameCalculation ();
 				if (remainTime > System.TimeSpan.FromSeconds (60)) {
-						// Above 60 s the TimeSpan string "hh:mm:ss" is cut from index 4 for
-						// "m:ss", so 300 s "00:05:00" shows "5:00"; a count of 600 s or more drops
-						// the leading minute digit.
-						timeText.text = " " + remainTime.ToString ().Substring (4, 4);
+						// Above 60 s the time shows as "m:ss", so 300 s shows "5:00" and 600 s
+						// "10:00".
+						timeText.text = " " + remainTime.ToString ("m\\:ss");
 				} else {
 						// At 60 s or less only the seconds digits are shown, so 45.7 s
 						// "00:00:45.7000000" shows "45 Sec".
@@ -181,7 +180,9 @@ public class HoodScript : MonoBehaviour
 												} else if (gameManagerObj.tempNum == gameManagerObj.childPassengers.Count - 1) {
 														// On the last passenger, one delivered passenger is
 														// enough to complete the level; with none, gameOver
-														// is set after 3 s.
+														// is set after 3 s. picDone false stops this branch
+														// repeating next frame.
+														picDone = false;
 														if (raycastObj.currentPassengers == totalPassengers || raycastObj.currentPassengers >= 1) {
 																raycastObj.LevelCompleteCoroutine ();
 														} else {
@@ -198,10 +199,9 @@ public class HoodScript : MonoBehaviour
 								timeText.GetComponent<Text> ().color = Color.red;
 
 						}
-						// Fuel drains by a fixed 0.00008 of the bar per frame, not per second, so
-						// at 60 fps a full tank lasts about 208 s and burns faster at higher frame
-						// rates.
-						amount = fuel.GetComponent<Image> ().fillAmount -= 0.00008f;
+						// Fuel drains by 0.0048 of the bar per second of game time, so a full tank
+						// lasts about 208 s.
+						amount = fuel.GetComponent<Image> ().fillAmount -= 0.0048f * Time.deltaTime;
 						// Colour steps: yellow at half, then red plus the low-fuel warning at a
 						// quarter.
 						if (amount <= 0.5) {
@@ -477,6 +477,8 @@ public class HoodScript : MonoBehaviour
 				refilTankDlg.SetActive (false);
 				AudioListener.volume = 1;
 				fuel.GetComponent<Image> ().fillAmount = 1;
+				fuel.GetComponent<Image> ().color = Color.white;
+				Camera.main.GetComponent<AudioSource> ().mute = false;
 		}
 
 		public void CutXpsForFuel ()

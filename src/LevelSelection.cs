@@ -91,6 +91,7 @@ public class LevelSelection : MonoBehaviour
     {
         Click();
         rateUs.SetActive(false);
+        isRateUS = false;
     }
     void RateUsPanelShow()
     {

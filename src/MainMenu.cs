@@ -81,6 +81,10 @@ public class MainMenu : MonoBehaviour
                 Invoke("LoadAds", 2f); 
             }
         }
+        else
+        {
+            SceneManager.LoadScene("Vehicle Selection");
+        }
     }
 
 

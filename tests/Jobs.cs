@@ -24,6 +24,11 @@ public class Jobs : GameTest
         Engine.Run(0.2f);
         Assert.NotNull(Find<CarChange>());
         Assert.Contains("Sound click", output.ToString());
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Load("Main Menu");
+        Find<MainMenu>().Play();
+        Engine.Frame();
+        Assert.NotNull(Find<CarChange>());
     }
 
     [Fact]
@@ -141,6 +146,9 @@ public class Jobs : GameTest
         Assert.Equal(Color.red, hud.timeText.color);
         Assert.True(hud.timeWarning.gameObject.activeSelf);
         Assert.True(hud.timeText.GetComponent<bubbleEffect>().enabled);
+        hud.mytime = 600.5f;
+        Engine.Frame();
+        Assert.Equal(" 10:00", hud.timeText.text);
     }
 
     [Fact]
@@ -168,6 +176,12 @@ public class Jobs : GameTest
         Assert.Equal(1, fuel.fillAmount);
         Assert.Equal(1, Time.timeScale);
         Assert.False(hud.refilTankDlg.activeSelf);
+        fuel.fillAmount = 0;
+        Engine.Frame();
+        hud.WatchAdForFuel();
+        Assert.False(Camera.main.GetComponent<AudioSource>().mute);
+        Assert.Equal(Color.white, fuel.color);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -219,6 +233,11 @@ public class Jobs : GameTest
         over.NextBtnFun();
         Engine.Run(0.6f);
         Assert.True(Find<LevelSelection>().rateUs.activeSelf);
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Load("Game Over");
+        Find<GameOver>().NextBtnFun();
+        Engine.Frame();
+        Assert.NotNull(Find<LevelSelection>());
     }
 
     [Fact]

@@ -50,7 +50,9 @@ public class Rules : GameTest
         Assert.Equal(0, hud.passengermissed.transform.localPosition.x, 0);
         Drive("Parking");
         hud.passengerTime = 0.5f;
-        Engine.Run(3.6f);
+        Engine.Run(3.3f);
+        Assert.True(hud.passengermissed.transform.localPosition.x < -1000);
+        Engine.Run(0.3f);
         Assert.Equal("Crash", PlayerPrefs.GetString("GameOver"));
         Assert.True(Find<GameOver>().crash.activeSelf);
     }
@@ -211,5 +213,10 @@ public class Rules : GameTest
         Find<GameOver>().HomeBtnFun();
         Engine.Frame();
         Assert.NotNull(Find<CarChange>());
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Load("Game Over");
+        Find<GameOver>().RestartBtnFun();
+        Engine.Frame();
+        Assert.NotNull(Find<HoodScript>());
     }
 }
