@@ -19,10 +19,10 @@ public class RayCastControllerScript : MonoBehaviour
 	
 	void Update () {
 		RaycastHit hit;
-		if (Physics.Raycast(transform.position, -Vector3.up, out hit)) //*mynote see from ray whether its hitting the parking box
+		if (Physics.Raycast(transform.position, -Vector3.up, out hit)) // see from ray whether its hitting the parking box
 		{
 			Debug.DrawLine(transform.position, hit.point, Color.red);
-			if (hit.collider.tag == "Parking") // *AiNote if its hit the box have same name as a parking tag
+			if (hit.collider.tag == "Parking") // if its hit the box have same name as a parking tag
 				//it will found the angle from the lying point of hit to my bus angle
 			{
 				angle = Vector3.Angle(hit.transform.forward, transform.forward);
