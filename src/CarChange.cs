@@ -44,8 +44,7 @@ public class CarChange : MonoBehaviour {
 
         GoogleAnalytics.instance.LogScreen("Vehicle Selection");
         AudioListener.volume = 1;        
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on while the menu is open.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Time.timeScale = 1;
         isLocked = false;
         source = Camera.main.GetComponent<AudioSource>();

@@ -47,7 +47,7 @@ public class GameOver : MonoBehaviour {
             {
                 nextButton.GetComponent<Button>().interactable = true;
                 nextButton.GetComponent<bubbleEffect>().enabled = true;
-                nextButton.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+                nextButton.GetComponent<Image>().color = Color.white;
                 levelComplete.SetActive(true);
             }
 
@@ -76,7 +76,7 @@ public class GameOver : MonoBehaviour {
             restartButton.GetComponent<bubbleEffect>().enabled = true;
             crash.SetActive(true);
         }
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // The round's earnings are added once each time this scene starts, so loading the scene
         // again with the same "Earning" adds them again.
