@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
         // "Vehicle" and "Level" are 1-based. Example: Level 3 uses spawn and parking child 2. A
         // value of 0 or a missing key gives index -1 and throws.
         Vehicle = vehicles[PlayerPrefs.GetInt("Vehicle") - 1];
-        Vehicle.gameObject.SetActive(true);
+        Vehicle.SetActive(true);
         Vehicle.transform.position = spawnPoints[levelpref - 1].transform.position;
         Vehicle.transform.rotation = spawnPoints[levelpref - 1].transform.rotation;
         

@@ -154,16 +154,16 @@ public class HoodScript : MonoBehaviour
 								// The drop timer runs only after a passenger is picked up
 								// (picDone) and never while paused.
 								passengerTime = passengerTime - Time.deltaTime;
-								passengerDropTime.GetComponent<Text> ().text = (int)passengerTime + " sec";
+								passengerDropTime.text = (int)passengerTime + " sec";
 								// Below 11 s the drop text pulses red as a warning.
 								if (passengerTime < 11) {
 										passengerDropTime.GetComponent<bubbleEffect> ().enabled = true;
-										passengerDropTime.GetComponent<Text> ().color = Color.red;
+										passengerDropTime.color = Color.red;
 										
 										if (passengerTime <= 0) {
 												passengerDropTime.GetComponent<bubbleEffect> ().enabled = false;
-												passengerDropTime.GetComponent<Text> ().color = Color.white;
-												passengerDropTime.GetComponent<Text> ().text = "00:00 sec";
+												passengerDropTime.color = Color.white;
+												passengerDropTime.text = "00:00 sec";
 												LeanTween.move (passengermissed.GetComponent<RectTransform> (), new Vector3 (0, 0, 0), 1).setEaseSpring ().setIgnoreTimeScale (true);
 												Invoke ("Goaway", 2);
 												// If more passengers remain, advance to the next
@@ -196,7 +196,7 @@ public class HoodScript : MonoBehaviour
 						mytime = mytime - Time.deltaTime;
 						if (mytime < 11) {
 								timeText.GetComponent<bubbleEffect> ().enabled = true;
-								timeText.GetComponent<Text> ().color = Color.red;
+								timeText.color = Color.red;
 
 						}
 						// Fuel drains by 0.0048 of the bar per second of game time, so a full tank
@@ -459,7 +459,7 @@ public class HoodScript : MonoBehaviour
 		/// </summary>
 		public void ResetPassengerTimeText ()
 		{
-				passengerDropTime.GetComponent<Text> ().color = Color.green;
+				passengerDropTime.color = Color.green;
 				passengerDropTime.transform.localScale = new Vector3 (1, 1, 1);
 				iTween.Stop (passengerDropTime.gameObject);
 		}

@@ -123,7 +123,7 @@ public class LevelSelection : MonoBehaviour
             isLevelSelect = true;
             textHolder.GetComponent<Typing1>().Typer(messages[0], 1);
             levelButton[levelNum - 1].GetComponent<BubbleFast>().enabled = true;
-            levelButton[levelNum - 1].transform.GetChild(2).transform.GetChild(0).GetComponent<ObjectRotation>().enabled = true;
+            levelButton[levelNum - 1].transform.GetChild(2).GetChild(0).GetComponent<ObjectRotation>().enabled = true;
         }
         else
         {

@@ -37,9 +37,9 @@ public class PassengerEnterAI : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag == targetTagName)
+        if (other.tag == targetTagName)
         {
-            transform.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 }

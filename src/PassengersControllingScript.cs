@@ -9,7 +9,7 @@ public class PassengersControllingScript : MonoBehaviour
     //where to generte the parenger
     private void OnTriggerEnter(Collider other) 
     {
-        if (other.GetComponent<Collider>().tag == "Passengers")
+        if (other.tag == "Passengers")
         {
             m_tempPassenger = other.transform.parent.gameObject;
         }
