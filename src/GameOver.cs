@@ -19,7 +19,6 @@ public class GameOver : MonoBehaviour {
     public Text totalEarningTxt;
     public Text timeTxt;
 
-    int totalEarning;
     int levelpref;
 
     public AudioSource source;
@@ -33,7 +32,7 @@ public class GameOver : MonoBehaviour {
     void Start () {
 
         Time.timeScale = 1;
-        if ((PlayerPrefs.GetString("GameOver") == "LevelComplete"))
+        if (PlayerPrefs.GetString("GameOver") == "LevelComplete")
         {
             GoogleAnalytics.instance.LogScreen("LevelComplete");
             // The next level is unlocked only after clearing the highest unlocked level, so
@@ -62,7 +61,7 @@ public class GameOver : MonoBehaviour {
         }
 
 
-        if ((PlayerPrefs.GetString("GameOver") == "TimeUp"))
+        if (PlayerPrefs.GetString("GameOver") == "TimeUp")
         {
             GoogleAnalytics.instance.LogScreen("Time Up");
             restartButton.GetComponent<bubbleEffect>().enabled = true;
@@ -70,7 +69,7 @@ public class GameOver : MonoBehaviour {
         }
 
 
-        if ((PlayerPrefs.GetString("GameOver") == "Crash"))
+        if (PlayerPrefs.GetString("GameOver") == "Crash")
         {
             GoogleAnalytics.instance.LogScreen("Game Failed");
             restartButton.GetComponent<bubbleEffect>().enabled = true;
@@ -80,10 +79,7 @@ public class GameOver : MonoBehaviour {
 
         // The round's earnings are added once each time this scene starts, so loading the scene
         // again with the same "Earning" adds them again.
-        totalEarning = PlayerPrefs.GetInt("TotalEarning") + PlayerPrefs.GetInt("Earning");
-
-
-        PlayerPrefs.SetInt("TotalEarning", totalEarning);
+        PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") + PlayerPrefs.GetInt("Earning"));
 
 
         timeTxt.text = PlayerPrefs.GetInt("Time") + " Sec";
